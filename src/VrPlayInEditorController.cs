@@ -129,9 +129,9 @@ namespace VrPlayInEditor
 
             canvas = GetComponentInChildren<Canvas>();
             PlayMode = VrPlayInEditorMode.HandControl;
-            // The VR check below can hide the canvas again, and Update shows it once VR mode is
-            // reported.
-            canvas.enabled = isEnabled;
+            // Starts hidden, so that the first Update in VR mode shows it and enables the modules
+            // of the current mode.
+            canvas.enabled = false;
 
             gameInterface = GetComponent<GameInterface>();
             // A GameInterface must be on the same GameObject, or this throws.
