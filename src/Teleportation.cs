@@ -25,6 +25,11 @@ namespace VrPlayInEditor
         /// </summary>
         private float raycastLength = 100f;
 
+        private void Awake()
+        {
+            Init();
+        }
+
         public override void Init()
         {
             lineRenderer = GetComponent<LineRenderer>();
@@ -108,8 +113,7 @@ namespace VrPlayInEditor
             // and mouse.
             UnityEngine.XR.XRDevice.DisableAutoXRCameraTracking(Camera.main, true);
             Cursor.lockState = CursorLockMode.Locked;
-            // OnEnable runs before Init can set lineRenderer, so this needs Init to have run
-            // first.
+            // Awake runs Init before the first OnEnable, so lineRenderer is set here.
             lineRenderer.enabled = true;
         }
 
