@@ -131,6 +131,12 @@ namespace VrPlayInEditor
                 }
                 
             }
+
+            if (Input.GetKeyDown(resetHandsRotation))
+            {
+                leftHand.localEulerAngles = Vector3.zero;
+                rightHand.localEulerAngles = Vector3.zero;
+            }
             RotateHand();
         }
 
