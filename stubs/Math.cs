@@ -76,13 +76,11 @@ namespace UnityEngine
             {
                 var q = value;
                 float sinX = Math.Clamp(2f * (q.W * q.X - q.Y * q.Z), -1f, 1f);
+                float pitch = Degrees(MathF.Asin(sinX));
+                // Looking straight up or down, y and z turn about the same axis: z is taken as 0.
                 if (MathF.Abs(sinX) > 0.99999f)
-                {
-                    // Looking straight up or down, y and z turn about the same axis: z is taken as 0.
-                    float yaw = MathF.Atan2(2f * (q.W * q.Y - q.X * q.Z), 1f - 2f * (q.Y * q.Y + q.Z * q.Z));
-                    return new Vector3(Degrees(MathF.Asin(sinX)), Degrees(yaw), 0f);
-                }
-                return new Vector3(Degrees(MathF.Asin(sinX)),
+                    return new Vector3(pitch, Degrees(MathF.Atan2(2f * (q.W * q.Y - q.X * q.Z), 1f - 2f * (q.Y * q.Y + q.Z * q.Z))), 0f);
+                return new Vector3(pitch,
                     Degrees(MathF.Atan2(2f * (q.X * q.Z + q.W * q.Y), 1f - 2f * (q.X * q.X + q.Y * q.Y))),
                     Degrees(MathF.Atan2(2f * (q.X * q.Y + q.W * q.Z), 1f - 2f * (q.X * q.X + q.Z * q.Z))));
             }

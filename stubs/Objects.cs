@@ -33,11 +33,9 @@ namespace UnityEngine
 
         public void SetActive(bool value)
         {
-            if (value == activeSelf)
-                return;
-
+            bool wasActive = activeInHierarchy;
             activeSelf = value;
-            if (transform.parent == null || transform.parent.gameObject.activeInHierarchy)
+            if (activeInHierarchy != wasActive)
                 ActivationChanged(value);
         }
 
@@ -282,11 +280,12 @@ namespace UnityEngine
 
                 // The ray is inside each pair of the box's faces between the distances where it
                 // crosses them; it is in the box where all three spans overlap.
+                Vector3 center = box.transform.position;
                 float enter = float.NegativeInfinity, exit = float.PositiveInfinity;
                 for (int axis = 0; axis < 3; axis++)
                 {
-                    float low = (box.transform.position[axis] - box.size[axis] / 2f - origin[axis]) / direction[axis];
-                    float high = (box.transform.position[axis] + box.size[axis] / 2f - origin[axis]) / direction[axis];
+                    float low = (center[axis] - box.size[axis] / 2f - origin[axis]) / direction[axis];
+                    float high = (center[axis] + box.size[axis] / 2f - origin[axis]) / direction[axis];
                     enter = Math.Max(enter, Math.Min(low, high));
                     exit = Math.Min(exit, Math.Max(low, high));
                 }
