@@ -37,8 +37,8 @@ namespace VrPlayInEditorExample
             leftHand = Place("LeftHandAnchor", trackingSpace, new Vector3(-0.2f, 1.2f, 0.3f));
             rightHand = Place("RightHandAnchor", trackingSpace, new Vector3(0.2f, 1.2f, 0.3f));
             grabBox = Box("GrabBox", new Vector3(0f, 1.6f, 5f), new Vector3(1f, 1f, 1f), 0);
-            // Teleportation casts its ray from 5 units along world x of the player.
-            teleportTarget = Box("TeleportTarget", new Vector3(5f, 0f, 20f), new Vector3(2f, 1f, 2f), TeleportLayer);
+            // Teleportation casts its ray from 5 units ahead of the player.
+            teleportTarget = Box("TeleportTarget", new Vector3(0f, 0f, 20f), new Vector3(2f, 1f, 2f), TeleportLayer);
 
             // Inactive while the Inspector's values are filled in, then woken.
             var tool = new GameObject("VrPlayInEditor");

@@ -84,13 +84,14 @@ namespace VrPlayInEditor
                 invert = -1f;
 
             // Mouse Y becomes rotation around the x axis (pitch) and Mouse X around the y axis
-            // (yaw), so each speed field scales the axis other than the one its name suggests.
-            float mouseY = Input.GetAxis("Mouse Y") * lookSpeedHorizontal;
-            float mouseX = Input.GetAxis("Mouse X") * lookSpeedVertical * invert;
+            // (yaw).
+            float mouseY = Input.GetAxis("Mouse Y") * lookSpeedVertical * invert;
+            float mouseX = Input.GetAxis("Mouse X") * lookSpeedHorizontal;
 
-            // Euler angles are re-read each frame and pitch is not clamped, so looking past
-            // straight up or down can flip the view.
+            // Euler angles are re-read each frame, so pitch is clamped short of straight up or
+            // down, past which the read angles would flip the view.
             Vector3 rotation = player.eulerAngles + new Vector3(mouseY, mouseX, 0f) * Time.deltaTime;
+            rotation.x = Mathf.Clamp(Mathf.DeltaAngle(0f, player.eulerAngles.x) + mouseY * Time.deltaTime, -89f, 89f);
             player.rotation = Quaternion.Euler(rotation);
         }
 

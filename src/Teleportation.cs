@@ -58,7 +58,7 @@ namespace VrPlayInEditor
             // used.
             if (!teleportationTarget.Equals(Vector3.zero) && Input.GetKeyDown(teleportKey))
             {
-                // Lands on the hit object's pivot, not the point the ray struck.
+                // Lands on the point the ray struck.
                 player.position = teleportationTarget + playerHeightOffset;
                 teleportationTarget = Vector3.zero;
             }
@@ -66,8 +66,8 @@ namespace VrPlayInEditor
 
         private void DrawArc()
         {
-            // The arc starts 5 units along world x from the player, whatever way the player faces.
-            Vector3 arcPosition = player.position + Vector3.right * 5f;
+            // The arc starts 5 units ahead of the player, along the way the player faces.
+            Vector3 arcPosition = player.position + player.forward * 5f;
 
             bool canRaycast = Physics.Raycast(arcPosition, player.forward, out RaycastHit hit, raycastLength, teleportLayerMask);
 
@@ -75,7 +75,7 @@ namespace VrPlayInEditor
 
             if (canRaycast)
             {
-                teleportationTarget = hit.transform.position;
+                teleportationTarget = hit.point;
                 // About one point per unit of distance, measured from this object; under 1 unit
                 // gives zero points and no line.
                 int segments = (int)(transform.position - teleportationTarget).magnitude;

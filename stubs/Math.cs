@@ -94,5 +94,10 @@ namespace UnityEngine
         public static float Abs(float f) => Math.Abs(f);
 
         public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
+
+        /// <summary>
+        /// The shortest turn from current to target, from -180 to 180 degrees.
+        /// </summary>
+        public static float DeltaAngle(float current, float target) => ((target - current) % 360f + 540f) % 360f - 180f;
     }
 }

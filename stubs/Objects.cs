@@ -250,6 +250,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Transform transform;
+        public Vector3 point;
     }
 
     public static class Physics
@@ -294,6 +295,7 @@ namespace UnityEngine
                 {
                     nearest = enter;
                     hitInfo.transform = box.transform;
+                    hitInfo.point = origin + direction * enter;
                 }
             }
             return hitInfo.transform != null;

@@ -1,4 +1,5 @@
 using UnityEngine;
+using VrPlayInEditorExample;
 using Xunit;
 
 namespace VrPlayInEditorTests
@@ -18,9 +19,12 @@ namespace VrPlayInEditorTests
             Assert.Equal("Keypad8", rig.texts["forwardKeyText"].text);
             Assert.Equal("Keypad3", rig.texts["downKeyText"].text);
 
-            // Mouse X turns around y by lookSpeedVertical and Mouse Y around x by lookSpeedHorizontal.
+            // Mouse X turns around y by lookSpeedHorizontal and Mouse Y around x by lookSpeedVertical.
             Mouse(1f, 0.5f);
-            AssertAngles(new Vector3(7.5f, 12f, 0f), rig.player.eulerAngles);
+            AssertAngles(new Vector3(6f, 15f, 0f), rig.player.eulerAngles);
+            Rig.Serialize(rig.doomMode, "invertVerticalLook", true);
+            Mouse(1f, 0.5f);
+            AssertAngles(new Vector3(0f, 30f, 0f), rig.player.eulerAngles);
 
             // movementSpeed 5 for 0.1 s.
             Vector3 start = rig.player.position;
@@ -47,7 +51,7 @@ namespace VrPlayInEditorTests
             Assert.True(rig.arc.positionCount > 0);
 
             Frame(KeyCode.Keypad5);
-            AssertNear(rig.teleportTarget.position + new Vector3(0f, 1.6f, 0f), rig.player.position);
+            AssertNear(rig.teleportTarget.position + new Vector3(0f, 1.6f, -1f), rig.player.position);
 
             Frame();
             Assert.False(rig.arc.enabled);
