@@ -129,7 +129,7 @@ namespace VrPlayInEditor
 
         public override VrPlayInEditorMode GetMode()
         {
-            return VrPlayInEditorMode.Doomeo;
+            return Mode;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace VrPlayInEditor
 
         public override VrPlayInEditorMode GetMode()
         {
-            return VrPlayInEditorMode.Doomeo;
+            return Mode;
         }
 
         /// <summary>

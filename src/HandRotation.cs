@@ -82,7 +82,7 @@ namespace VrPlayInEditor
 
         public override VrPlayInEditorMode GetMode()
         {
-            return VrPlayInEditorMode.HandControl;
+            return Mode;
         }
 
         private void ToggleActiveHand()

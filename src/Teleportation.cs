@@ -8,7 +8,7 @@ namespace VrPlayInEditor
     [RequireComponent(typeof(LineRenderer))]
     public class Teleportation : VrPlayInEditorModuleBase
     {
-        private const VrPlayInEditorMode State = VrPlayInEditorMode.Doomeo;
+        private const VrPlayInEditorMode Mode = VrPlayInEditorMode.Doomeo;
 
         [SerializeField] private KeyCode teleportKey = KeyCode.Keypad5;
         [SerializeField] private LayerMask teleportLayerMask;
@@ -104,7 +104,7 @@ namespace VrPlayInEditor
 
         public override VrPlayInEditorMode GetMode()
         {
-            return VrPlayInEditorMode.Doomeo;
+            return Mode;
         }
 
         private void OnEnable()
