@@ -56,7 +56,7 @@ namespace VrPlayInEditor
         {
             control = GetComponent<VrPlayInEditorController>();
             // Requires a VrPlayInEditorController on the same GameObject with player assigned.
-            player = control.player.transform;
+            player = control.player;
             PopulateKeyLegend();
         }
 
@@ -116,15 +116,15 @@ namespace VrPlayInEditor
 
             // Normalizing keeps diagonal movement at the same speed as a single key; opposite keys
             // cancel to zero.
-            Vector3 newPosition = input.normalized * (movementSpeed * Time.deltaTime);
+            Vector3 movement = input.normalized * (movementSpeed * Time.deltaTime);
 
             // Skips the write when no key is held, so the transform is left untouched.
-            if (Mathf.Abs(newPosition.magnitude) <= 0f)
+            if (movement.magnitude <= 0f)
                 return;
 
             // The vector is built from world-space axes but added to localPosition, which matches
             // only when the player has no rotated or scaled parent.
-            player.localPosition += newPosition;
+            player.localPosition += movement;
         }
 
         public override VrPlayInEditorMode GetMode()

@@ -40,7 +40,7 @@ namespace VrPlayInEditor
             lineRenderer.startWidth = .2f;
 
             var control = GetComponent<VrPlayInEditorController>();
-            player = control.player.transform;
+            player = control.player;
             // Added to the target so the player lands at standing height, for example 1.6 units
             // above it.
             playerHeightOffset = new Vector3(0f, control.teleportHeight, 0f);
